@@ -17,10 +17,10 @@ namespace MultiDiePlugin.JALMETRO
             //set up the legend
             bscMultiDie.AddLegend("Krone", Colors.Honeydew);
             bscMultiDie.AddLegend("Pontic", Colors.HotPink);
-            bscMultiDie[0].ColorKey = "Krone";
-            bscMultiDie[0].Description = "Patinet 1";
-            bscMultiDie[2].ColorKey = "Krone";
-            bscMultiDie[1].ColorKey = "Pontic";
+            bscMultiDie[1].ColorKey = "Krone";
+            bscMultiDie[1].Description = "Patinet 1";
+            bscMultiDie[3].ColorKey = "Krone";
+            bscMultiDie[2].ColorKey = "Pontic";
         }        
         
 
