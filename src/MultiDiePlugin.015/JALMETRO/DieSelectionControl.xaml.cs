@@ -154,6 +154,10 @@ namespace MultiDiePlugin.JALMETRO
         private void UpdateDieLayout()
         {
             dieContainer.Children.Clear();
+            for (int id = 1; id <= DieCount; ++id)
+            {
+                dieContainer.Children.Add(GetDieById(id));
+            }
         }
 
         public void ResetToDefault()
