@@ -17,7 +17,7 @@ namespace MultiDiePlugin.JALMETRO
 
         private int _labelPosition;
         private string _colorKey;
-        private bool _userLabelForDescription;
+        private bool _useLabelForDescription;
         private Color _highlightColor = Colors.Transparent;
         private Color _dieBackground = Colors.LightGray;
 
@@ -190,12 +190,12 @@ namespace MultiDiePlugin.JALMETRO
 
         public bool UseLabelForDescription
         {
-            get { return _userLabelForDescription; }
+            get { return _useLabelForDescription; }
             set
             {
-                _userLabelForDescription = value;
+                _useLabelForDescription = value;
                 textBlockDescriptionContainer.Visibility = value ? Visibility.Hidden : Visibility.Visible;
-                ((UIElement)borderedLabel).Visibility = value ? Visibility.Visible : Visibility.Hidden;
+                borderedLabel.Visibility = value ? Visibility.Visible : Visibility.Hidden;
             }
         }
 
