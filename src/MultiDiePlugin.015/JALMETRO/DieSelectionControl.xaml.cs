@@ -126,9 +126,9 @@ namespace MultiDiePlugin.JALMETRO
         {
             get
             {
-                var diyVM = (dieNumber - (dieNumber / 100) * 100);
-                if (diyVM < 1 || diyVM > (DieCount)) return null;
-                return GetDieById(diyVM);
+                var id = (dieNumber - (dieNumber / 100) * 100);
+                if (id < 1 || id > (DieCount)) return null;
+                return GetDieById(id);
             }
         }
 
