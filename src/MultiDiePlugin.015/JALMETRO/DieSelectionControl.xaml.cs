@@ -260,10 +260,10 @@ namespace MultiDiePlugin.JALMETRO
         #region Size changed
         private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            AjustMultiDieSize(e.NewSize);
+            AdjustMultiDieSize(e.NewSize);
         }
 
-        private void AjustMultiDieSize(System.Windows.Size newSize)
+        private void AdjustMultiDieSize(System.Windows.Size newSize)
         {
             var min = Math.Min(newSize.Height, newSize.Width);
             var mdSize = 511; //size of multidie container border
