@@ -266,8 +266,7 @@ namespace MultiDiePlugin.JALMETRO
         private void AdjustMultiDieSize(System.Windows.Size newSize)
         {
             var min = Math.Min(newSize.Height, newSize.Width);
-            var mdSize = 511; //size of multidie container border
-            var f = min / mdSize;
+            var f = min / WIDTH;
             multiDieContainer.LayoutTransform = new ScaleTransform(f, f);
         }
 
