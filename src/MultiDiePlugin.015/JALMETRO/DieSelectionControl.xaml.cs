@@ -38,7 +38,7 @@ namespace MultiDiePlugin.JALMETRO
 
                 die.PreviewMouseLeftButtonDown += Die_PreviewMouseLeftButtonDown;
                 die.DieColorKeyChanged += DieColorKeyChanged;
-                die.DieDescriptionChanged += mDieDescriptionChanged;
+                die.DieDescriptionChanged += Die_DieDescriptionChanged;
                 if (id != 7)
                 {
 
@@ -249,7 +249,7 @@ namespace MultiDiePlugin.JALMETRO
             }
         }
 
-        private void mDieDescriptionChanged(string newText, IDieUnit dieCntrl)
+        private void Die_DieDescriptionChanged(string newText, IDieUnit dieCntrl)
         {
             if (DieDescriptionChanged != null)
                 DieDescriptionChanged(newText, dieCntrl);
