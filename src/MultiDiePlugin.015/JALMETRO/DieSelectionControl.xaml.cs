@@ -37,7 +37,7 @@ namespace MultiDiePlugin.JALMETRO
                 die.DieLabelColor = new SolidColorBrush(Colors.White);
 
                 die.PreviewMouseLeftButtonDown += Die_PreviewMouseLeftButtonDown;
-                die.DieColorKeyChanged += DieColorKeyChanged;
+                die.DieColorKeyChanged += Die_DieColorKeyChanged;
                 die.DieDescriptionChanged += Die_DieDescriptionChanged;
                 if (id != 7)
                 {
@@ -196,7 +196,7 @@ namespace MultiDiePlugin.JALMETRO
 
         private Dictionary<string, int> _usedColorKeys = new Dictionary<string, int>();
 
-        private void DieColorKeyChanged(string oldKey, string newKey, DieControl dieCtrl)
+        private void Die_DieColorKeyChanged(string oldKey, string newKey, DieControl dieCtrl)
         {
 
             //if old key is null => the very first change
