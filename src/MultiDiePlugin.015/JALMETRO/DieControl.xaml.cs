@@ -48,7 +48,7 @@ namespace MultiDiePlugin.JALMETRO
             DependencyProperty.RegisterAttached("Description", typeof(string), typeof(DieControl), new PropertyMetadata(""));
 
         public static readonly DependencyProperty DieDiameterProperty =
-            DependencyProperty.RegisterAttached("DieDiameter", typeof(double), typeof(DieControl), new PropertyMetadata(100d));
+            DependencyProperty.RegisterAttached("DieDiameter", typeof(double), typeof(DieControl), new PropertyMetadata(diam));
 
         public static readonly DependencyProperty DieCenterProperty =
             DependencyProperty.RegisterAttached("DieCenter", typeof(double), typeof(DieControl), new PropertyMetadata(50d));
